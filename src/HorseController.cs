@@ -1,0 +1,197 @@
+using System.Collections; 
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Switches the horse between walking and flying. isMoveUp is static, so every instance and other
+/// scripts share one flight state.
+/// </summary>
+public class HorseController : MonoBehaviour {
+    public EasyJoystick Controller;
+	public EasyJoystick Controller1;
+	public float speed;
+	public float MaxSpeed;
+	public float upwordspeed;
+	public GameObject _50points;
+
+    public GameObject animWings;
+	bool pause;
+	public float lenght;
+	RaycastHit hit;
+	bool one;
+	public bool again;
+	public static bool isMoveUp;
+	public GameObject Controls;
+	// Use this for initialization
+	void Start ()
+	{
+		speed = 0;
+		pause = false;
+		again = false;
+		isMoveUp = false;
+	}
+	
+	void OnTriggerEnter(Collider col)
+	{
+		if (col.gameObject.tag == "Power")
+		{
+			col.gameObject.SetActive (false);
+		}
+	}
+
+	void Update ()
+	{
+		// The ray points along the horse's own up axis, so it meets Ground only when the horse is
+		// tilted or upside down near it. Game over is then raised once, latched by one.
+		Vector3 transformDir = transform.TransformDirection(Vector3.up) * lenght;
+		Debug.DrawRay (transform.position, transformDir,Color.green);
+		if (Physics.Raycast(transform.position, transformDir, out hit, lenght)) { 
+			
+			Debug.Log(hit.collider.gameObject.name);
+			if(hit.collider.gameObject.tag == "Ground" && one == false)
+			{
+				
+				GameObject.FindWithTag("MainCamera").GetComponent<GameDialogs>().Dia_GameOver();
+				one = true;
+			}
+		}
+
+		Vector3 transformDir1 = transform.TransformDirection(Vector3.down) * lenght/2;
+		Debug.DrawRay (transform.position, transformDir1,Color.red);
+		if (Physics.Raycast(transform.position, transformDir1, out hit, lenght)) 
+		{ 
+			// EVV below the horse also ends the game, sharing the same one-shot latch.
+			if(hit.collider.gameObject.tag == "EVV" && one == false)
+			{
+				GameObject.FindWithTag("MainCamera").GetComponent<GameDialogs>().Dia_GameOver();
+				
+				one = true;
+			}
+
+		}
+
+		if (isMoveUp) 
+		{
+			// Climbing stops once local height reaches 410.
+			if (transform.localPosition.y < 410) 
+			{
+				transform.position += transform.up * Time.deltaTime * upwordspeed;
+			}
+		}
+
+	}
+    public void OnbtnFly()
+	{
+		if (gameObject.transform.gameObject.activeSelf)
+		{
+			Controller.gameObject.SetActive (true);
+			Controller1.gameObject.SetActive (true);
+
+			GameObject.Find ("Main Camera").GetComponent<GameDialogs> ().DisableVehControls (false);
+			gameObject.transform.gameObject.GetComponent<Rotation> ().enabled = false;
+			Controls.SetActive (true);
+			// A tap while walking takes off: wings play forward and flight starts after WWait. A
+			// tap while flying plays the wings backwards from their end and lands after WWWait.
+			if(!isMoveUp)
+			{
+				if (animWings) 
+				{
+					animWings.GetComponent<Animation>() ["Take 001"].speed = 0.35f;
+					animWings.animation.Play ("Take 001");
+					gameObject.GetComponent<AudioSource> ().enabled = true;
+				}
+				
+				StartCoroutine (WWait ());
+            }
+            else
+            {
+				animWings.GetComponent<Animation> () ["Take 001"].speed = -0.35f;
+				animWings.GetComponent<Animation> () ["Take 001"].time = animWings.GetComponent<Animation> () ["Take 001"].length;
+				animWings.GetComponent<Animation> ().Play("Take 001");
+				gameObject.GetComponent<AudioSource> ().enabled = false;
+				StartCoroutine (WWWait ());
+			}
+			
+		}
+	}
+	public void OnCollisionEnter(Collision col)
+	{
+		// In flight, hitting anything but Ground or Bullet stops the horse and levels it. Touching
+		// Ground or Bullet lands it after 0.5 s instead.
+		if (col.gameObject.tag != "Ground" && col.gameObject.tag != "Bullet") 
+		{
+			if (isMoveUp) 
+			{
+				Debug.Log (col.gameObject.name);
+				speed = 0;
+
+				// Starting by name lets one float argument reach Smothup.
+				StartCoroutine("Smothup",0.2f);
+			}
+		}
+		else if (isMoveUp) 
+		{
+			animWings.GetComponent<Animation> () ["Take 001"].speed = -0.35f;
+			animWings.GetComponent<Animation> () ["Take 001"].time = animWings.GetComponent<Animation> () ["Take 001"].length;
+			animWings.GetComponent<Animation> ().Play ("Take 001");
+			gameObject.GetComponent<AudioSource> ().enabled = false;
+			StartCoroutine (WWWWait ());
+		}
+	}
+	IEnumerator WWait()
+	{
+		// isMoveUp stays false for these 3.5 s in total, so a tap in this window takes the
+		// take-off branch again.
+		yield return new WaitForSeconds(3);
+		yield return new WaitForSeconds(0.5f);
+		isMoveUp = true;
+		upwordspeed = 1.5f;
+		StartCoroutine("Smothup",0.1f);
+		transform.GetComponent<Rigidbody> ().useGravity = false;
+		Controller.enableYaxis = true;
+	}
+	IEnumerator WWWait()
+	{
+		yield return new WaitForSeconds(3);
+		yield return new WaitForSeconds(0.5f);
+		upwordspeed = 0;
+		isMoveUp = false;
+		transform.GetComponent<Rigidbody> ().useGravity = true;
+		GameObject.Find ("Main Camera").GetComponent<GameDialogs> ().DisableVehControls (true);
+		gameObject.transform.gameObject.GetComponent<Rotation> ().enabled = true;
+		Controller.gameObject.SetActive (false);
+		Controller1.gameObject.SetActive (false);
+	}
+	IEnumerator WWWWait()
+	{
+		yield return new WaitForSeconds(0.5f);
+		upwordspeed = 0;
+		isMoveUp = false;
+		transform.GetComponent<Rigidbody> ().useGravity = true;
+		GameObject.Find ("Main Camera").GetComponent<GameDialogs> ().DisableVehControls (true);
+		gameObject.transform.gameObject.GetComponent<Rotation> ().enabled = true;
+		Controller.gameObject.SetActive (false);
+		Controller1.gameObject.SetActive (false);
+	}
+
+	IEnumerator GameWin(float t)
+	{
+		yield return new WaitForSeconds (t);
+		GameObject.FindWithTag ("MainCamera").GetComponent<GameDialogs> ().Dia_Success ();
+	}
+
+
+	/// <summary>
+	/// Kinematic for t seconds keeps physics from fighting the reset. Afterwards only yaw is kept,
+	/// so pitch and roll become zero.
+	/// </summary>
+	IEnumerator Smothup(float t) 
+	{
+		gameObject.transform.gameObject.GetComponent<Rigidbody> ().isKinematic = true;
+		yield return new WaitForSeconds(t);
+		transform.rotation = Quaternion.Euler(0,transform.eulerAngles.y,0);
+		gameObject.transform.gameObject.GetComponent<Rigidbody>().isKinematic = false;
+
+
+	}
+}
