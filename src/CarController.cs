@@ -482,7 +482,7 @@ public class CarController : MonoBehaviour {
 								audio.PlayOneShot(hornSound);
 							}
 
-							if( hit.collider.gameObject == GasPad )
+							if( hit.collider.gameObject == GasPad && carIdle_audio.isPlaying )
 							{
 								apply_gas=true;
 								apply_brakes=false;
