@@ -26,7 +26,7 @@ public static class Host {
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-	static GameObject Named(string name) { return GameObject.Find(name) ?? GameObject.all.Find(g => g.name == name); }
+	public static GameObject Named(string name) { return GameObject.Find(name) ?? GameObject.all.Find(g => g.name == name); }
 
 	// The screen point DX DY pixels off an object's centre, through the HUD camera where there is one.
 	static Vector3 Point(GameObject g, string[] w, int i) {

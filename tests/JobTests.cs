@@ -19,7 +19,7 @@ public class JobTests {
 	}
 
 	static GameObject Find(string name) {
-		return GameObject.Find(name) ?? GameObject.all.Find(g => g.name == name);
+		return Host.Named(name);
 	}
 
 	static T Get<T>(string name) where T : class {

@@ -1,5 +1,5 @@
-// Plain stand-in for the Unity 4 engine (not the engine): the components and assets the scripts
-// use, fields only where the engine would simulate them.
+// Plain stand-in for the Unity 4 engine, which is not rebuilt here: the components and assets
+// the scripts use, fields only where the engine would simulate them.
 using System.Collections.Generic;
 
 namespace UnityEngine {

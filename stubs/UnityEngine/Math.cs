@@ -1,5 +1,5 @@
-// Plain stand-in for the Unity 4 engine (not the engine): vectors, rotations and the small types
-// the scripts name.
+// Plain stand-in for the Unity 4 engine, which is not rebuilt here: vectors, rotations and the
+// small types the scripts name.
 using System;
 using System.Globalization;
 

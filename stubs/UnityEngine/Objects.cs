@@ -1,5 +1,5 @@
-// Plain stand-in for the Unity 4 engine (not the engine): objects, components, transforms and the
-// frame loop, with only the members this project's scripts and its example host call.
+// Plain stand-in for the Unity 4 engine, which is not rebuilt here: objects, components,
+// transforms and the frame loop, with only the members the scripts and the example host call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -115,20 +115,21 @@ namespace UnityEngine {
 			routines.Add(new Routine { owner = owner, step = step, due = Time.now + (wait == null ? 0 : wait.seconds) });
 		}
 
+		// Behaviours on active objects, checked as they are reached, so one switched off this frame
+		// is passed over.
 		static IEnumerable<MonoBehaviour> Live() {
-			return GameObject.all.ToArray().Where(g => g.activeInHierarchy)
-				.SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>().Where(b => b.enabled && b.gameObject.activeInHierarchy);
+			return GameObject.all.ToArray().SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>().Where(b => b.gameObject.activeInHierarchy);
 		}
 
 		public static void Frame() {
 			Time.now += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
-			foreach (MonoBehaviour b in GameObject.all.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>())
+			foreach (MonoBehaviour b in Live())
 				if (!b.awake) { b.awake = true; b.Invoke("Awake"); }
 			foreach (MonoBehaviour b in Live())
-				if (!b.started) { b.started = true; b.Invoke("Start"); }
-			foreach (MonoBehaviour b in Live()) if (b.started) b.Invoke("FixedUpdate");
-			foreach (MonoBehaviour b in Live()) if (b.started) b.Invoke("Update");
+				if (b.enabled && !b.started) { b.started = true; b.Invoke("Start"); }
+			foreach (MonoBehaviour b in Live()) if (b.enabled && b.started) b.Invoke("FixedUpdate");
+			foreach (MonoBehaviour b in Live()) if (b.enabled && b.started) b.Invoke("Update");
 			foreach (Routine r in routines.ToArray())
 				if (r.due <= Time.now + 1e-4 && routines.Remove(r)) Resume(r.owner, r.step);
 			Input.EndFrame();

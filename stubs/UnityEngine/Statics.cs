@@ -1,5 +1,5 @@
-// Plain stand-in for the Unity 4 engine (not the engine): time, levels, input set by the host,
-// in-memory PlayerPrefs, the log and box raycasts.
+// Plain stand-in for the Unity 4 engine, which is not rebuilt here: time, levels, input set by
+// the host, in-memory PlayerPrefs, the log and box raycasts.
 using System;
 using System.Collections.Generic;
 
