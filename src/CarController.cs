@@ -278,9 +278,9 @@ public class CarController : MonoBehaviour {
             yamount += 0.005f;
            
 
-            // Near the top of the swing this starts particledelay on every tick until status is
-            // cleared, so it can be started several times for one dig.
-            if (yamount > 0.69)
+            // The tick that carries yamount past 0.7 is the last of the swing, so particledelay
+            // starts once a dig.
+            if (yamount > 0.7)
             {
                 StartCoroutine("particledelay", 2);
             }
@@ -378,8 +378,7 @@ public class CarController : MonoBehaviour {
 						// flag after the clip length plus one second.
 						if( hit.collider.gameObject == joystick && !isAnimationFinished){
 
-                            // One load is used up per press on this path only; the touch path
-                            // below never changes it.
+                            // One load is used up per press.
                             timetopick--;	
 
 
@@ -499,6 +498,16 @@ public class CarController : MonoBehaviour {
 
 							if( hit.collider.gameObject == joystick && !isAnimationFinished){
 
+                                timetopick--;
+                                isAnimationFinished = true;
+                                status = !status;
+                                icecube.transform.localScale -= new Vector3(.1f, .1f,.1f);
+                                animation.Stop();
+                                GetComponent<Animation>().clip = excAnimation;
+                                animation.Play(excAnimation.name);
+                                apply_brakes = true;
+                                apply_gas = false;
+
                                 if (isjoystickup)
                                 {
 
@@ -510,6 +519,8 @@ public class CarController : MonoBehaviour {
                                     hit.collider.gameObject.GetComponent<SpriteRenderer>().sprite = joyForward;
                                 }
                                 isjoystickup = !isjoystickup;
+
+                                StartCoroutine(AnimationComplete(animation[excAnimation.name].length+1));
 								
 							}
 							
@@ -618,6 +629,8 @@ public class CarController : MonoBehaviour {
 				GetCollider(2).brakeTorque = brake;
 				GetCollider(3).brakeTorque = brake;
 				
+				GetCollider(0).motorTorque = 0;
+				GetCollider(1).motorTorque = 0;
 				GetCollider(2).motorTorque = 0;
 				GetCollider(3).motorTorque = 0;
 			}else{

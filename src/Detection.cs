@@ -27,6 +27,7 @@ public class Detection : MonoBehaviour {
         if (Physics.Raycast(transform.position, -(fwd), out hit, 20) && hit.collider.name == "Parking" && !status)
         {         
             GetComponent<HorseController>().enabled = false;
+            GetComponent<HorseController>().StopAllCoroutines();
             flyingbtn.SetActive(false);
 
             // The wing reverse only runs if the joystick was still showing, i.e. while flying.

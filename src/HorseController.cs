@@ -58,7 +58,7 @@ public class HorseController : MonoBehaviour {
 
 		Vector3 transformDir1 = transform.TransformDirection(Vector3.down) * lenght/2;
 		Debug.DrawRay (transform.position, transformDir1,Color.red);
-		if (Physics.Raycast(transform.position, transformDir1, out hit, lenght)) 
+		if (Physics.Raycast(transform.position, transformDir1, out hit, lenght/2)) 
 		{ 
 			// EVV below the horse also ends the game, sharing the same one-shot latch.
 			if(hit.collider.gameObject.tag == "EVV" && one == false)

@@ -133,6 +133,9 @@ public class JobTests {
 		Assert.Equal("joyForward", Sprite("Joystick"));
 		Do("press Joystick", "release");
 		Assert.Equal(0.8f, Find("IceCube").transform.localScale.x, 3);
+		Host.Start("Level2");
+		Do("platform IPhonePlayer", "move Truck 20 1 0", "wait 3.1", "touch Joystick", "lift");
+		Assert.Equal(0.9f, Find("IceCube").transform.localScale.x, 3);
 	}
 
 	// Success opens the next level, and never closes one already open.
@@ -149,8 +152,9 @@ public class JobTests {
 		Assert.Equal("Crusher", Get<Animation>("Crusher").playing);
 		Assert.Equal(8, Find("Main Camera").transform.localPosition.y);
 		Do("wait 6");
-		Assert.Equal(0, Find("SandInDumper").transform.localScale.y, 2);
+		Assert.Equal(3, Find("SandInDumper").transform.localScale.y, 2);
 		Assert.True(Active("Success"));
+		Assert.Equal(2, log.ToString().Split("IN THE MAIN").Length);
 		Assert.Equal(opened, PlayerPrefs.GetInt("LevelOpen"));
 		Do("click Next");
 		Assert.Equal(4, Application.loadedLevel);
@@ -293,6 +297,8 @@ public class JobTests {
 		Assert.Equal(300, Torque("HorseFL"));
 		Do("mouse 0 200", "release");
 		Assert.Equal(300, Torque("HorseRL"));
+		Do("press BreakPad");
+		Assert.Equal(0, Torque("HorseFL"));
 	}
 
 	[Fact]

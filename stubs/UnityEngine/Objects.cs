@@ -86,6 +86,7 @@ namespace UnityEngine {
 
 		public void StartCoroutine(IEnumerator routine) { Engine.Resume(this, routine); }
 		public void StartCoroutine(string method, object arg) { StartCoroutine((IEnumerator)Invoke(method, arg)); }
+		public void StopAllCoroutines() { Engine.Stop(this); }
 	}
 
 	public class Transform : Component {
@@ -114,6 +115,8 @@ namespace UnityEngine {
 			WaitForSeconds wait = step.Current as WaitForSeconds;
 			routines.Add(new Routine { owner = owner, step = step, due = Time.now + (wait == null ? 0 : wait.seconds) });
 		}
+
+		internal static void Stop(MonoBehaviour owner) { routines.RemoveAll(r => r.owner == owner); }
 
 		// Behaviours on active objects, checked as they are reached, so one switched off this frame
 		// is passed over.
