@@ -82,16 +82,16 @@ public class HorseController : MonoBehaviour {
 	}
     public void OnbtnFly()
 	{
-		if (gameObject.transform.gameObject.activeSelf)
+		if (gameObject.activeSelf)
 		{
 			Controller.gameObject.SetActive (true);
 			Controller1.gameObject.SetActive (true);
 
 			GameObject.Find ("Main Camera").GetComponent<GameDialogs> ().DisableVehControls (false);
-			gameObject.transform.gameObject.GetComponent<Rotation> ().enabled = false;
+			gameObject.GetComponent<Rotation> ().enabled = false;
 			Controls.SetActive (true);
-			// A tap while walking takes off: wings play forward and flight starts after WWait. A
-			// tap while flying plays the wings backwards from their end and lands after WWWait.
+			// A tap while walking plays the wings forward and TakeOff starts the flight. A tap while
+			// flying plays the wings backwards from their end and Land brings the horse down.
 			if(!isMoveUp)
 			{
 				if (animWings) 
@@ -101,7 +101,7 @@ public class HorseController : MonoBehaviour {
 					gameObject.GetComponent<AudioSource> ().enabled = true;
 				}
 				
-				StartCoroutine (WWait ());
+				StartCoroutine (TakeOff ());
             }
             else
             {
@@ -109,7 +109,7 @@ public class HorseController : MonoBehaviour {
 				animWings.GetComponent<Animation> () ["Take 001"].time = animWings.GetComponent<Animation> () ["Take 001"].length;
 				animWings.GetComponent<Animation> ().Play("Take 001");
 				gameObject.GetComponent<AudioSource> ().enabled = false;
-				StartCoroutine (WWWait ());
+				StartCoroutine (Land ());
 			}
 			
 		}
@@ -125,8 +125,8 @@ public class HorseController : MonoBehaviour {
 				Debug.Log (col.gameObject.name);
 				speed = 0;
 
-				// Starting by name lets one float argument reach Smothup.
-				StartCoroutine("Smothup",0.2f);
+				// Starting by name lets one float argument reach SmoothUp.
+				StartCoroutine("SmoothUp",0.2f);
 			}
 		}
 		else if (isMoveUp) 
@@ -135,10 +135,10 @@ public class HorseController : MonoBehaviour {
 			animWings.GetComponent<Animation> () ["Take 001"].time = animWings.GetComponent<Animation> () ["Take 001"].length;
 			animWings.GetComponent<Animation> ().Play ("Take 001");
 			gameObject.GetComponent<AudioSource> ().enabled = false;
-			StartCoroutine (WWWWait ());
+			StartCoroutine (LandOnContact ());
 		}
 	}
-	IEnumerator WWait()
+	IEnumerator TakeOff()
 	{
 		// isMoveUp stays false for these 3.5 s in total, so a tap in this window takes the
 		// take-off branch again.
@@ -146,11 +146,11 @@ public class HorseController : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		isMoveUp = true;
 		upwordspeed = 1.5f;
-		StartCoroutine("Smothup",0.1f);
+		StartCoroutine("SmoothUp",0.1f);
 		transform.GetComponent<Rigidbody> ().useGravity = false;
 		Controller.enableYaxis = true;
 	}
-	IEnumerator WWWait()
+	IEnumerator Land()
 	{
 		yield return new WaitForSeconds(3);
 		yield return new WaitForSeconds(0.5f);
@@ -158,18 +158,18 @@ public class HorseController : MonoBehaviour {
 		isMoveUp = false;
 		transform.GetComponent<Rigidbody> ().useGravity = true;
 		GameObject.Find ("Main Camera").GetComponent<GameDialogs> ().DisableVehControls (true);
-		gameObject.transform.gameObject.GetComponent<Rotation> ().enabled = true;
+		gameObject.GetComponent<Rotation> ().enabled = true;
 		Controller.gameObject.SetActive (false);
 		Controller1.gameObject.SetActive (false);
 	}
-	IEnumerator WWWWait()
+	IEnumerator LandOnContact()
 	{
 		yield return new WaitForSeconds(0.5f);
 		upwordspeed = 0;
 		isMoveUp = false;
 		transform.GetComponent<Rigidbody> ().useGravity = true;
 		GameObject.Find ("Main Camera").GetComponent<GameDialogs> ().DisableVehControls (true);
-		gameObject.transform.gameObject.GetComponent<Rotation> ().enabled = true;
+		gameObject.GetComponent<Rotation> ().enabled = true;
 		Controller.gameObject.SetActive (false);
 		Controller1.gameObject.SetActive (false);
 	}
@@ -185,12 +185,12 @@ public class HorseController : MonoBehaviour {
 	/// Kinematic for t seconds keeps physics from fighting the reset. Afterwards only yaw is kept,
 	/// so pitch and roll become zero.
 	/// </summary>
-	IEnumerator Smothup(float t) 
+	IEnumerator SmoothUp(float t) 
 	{
-		gameObject.transform.gameObject.GetComponent<Rigidbody> ().isKinematic = true;
+		gameObject.GetComponent<Rigidbody> ().isKinematic = true;
 		yield return new WaitForSeconds(t);
 		transform.rotation = Quaternion.Euler(0,transform.eulerAngles.y,0);
-		gameObject.transform.gameObject.GetComponent<Rigidbody>().isKinematic = false;
+		gameObject.GetComponent<Rigidbody>().isKinematic = false;
 
 
 	}
