@@ -85,7 +85,7 @@ public class CarController : MonoBehaviour {
 	private bool reachedMaxRotation ;
 	private bool isMouseUp ;
 	
-	private int platform;
+	private RuntimePlatform platform;
 
 	// HANDLE
 
@@ -206,9 +206,7 @@ public class CarController : MonoBehaviour {
 		apply_gas = false;
 		apply_brakes = false;
 
-		// Stored as an int so Update can compare it against RuntimePlatform values cast the same
-		// way.
-		platform = (int)Application.platform;
+		platform = Application.platform;
 
 		carscript = (CarController)transform.GetComponent("CarController");
 
@@ -241,7 +239,7 @@ public class CarController : MonoBehaviour {
 
         divider = 270f/PlayerPrefs.GetInt("steer", 15);
 
-        isFourWheelDrive = PlayerPrefs.GetInt("fourwheeldrive") == 1 ? true : false;
+        isFourWheelDrive = PlayerPrefs.GetInt("fourwheeldrive") == 1;
 
 		handleTexture = (Texture2D)Resources.Load("handle", typeof(Texture2D));
 	
@@ -270,9 +268,9 @@ public class CarController : MonoBehaviour {
 	void FixedUpdate () {
 
 
-        // While a dig is active, the body turns by a step that grows 0.005 per physics tick, up to
-        // 0.7. Single & means status is always evaluated.
-        if (transform.gameObject.tag == "excavator" && status & yamount <= 0.7)
+        // While a dig is active, the body turns by a step that grows 0.005 per physics tick, up
+        // to 0.7.
+        if (transform.gameObject.tag == "excavator" && status && yamount <= 0.7)
         {
             excavatorinsand.SetActive(true);
             yamount += 0.005f;
@@ -330,7 +328,7 @@ public class CarController : MonoBehaviour {
 			
 			// On phones, no touch at all releases both pedals.
 			if(c==0){
-				if(  (platform==(int)RuntimePlatform.Android ) || (platform==(int)RuntimePlatform.IPhonePlayer )){
+				if(  (platform==RuntimePlatform.Android ) || (platform==RuntimePlatform.IPhonePlayer )){
 					power=0;
 					brake=0;
 					apply_brakes=false;
@@ -342,7 +340,7 @@ public class CarController : MonoBehaviour {
 			
 			// Editor and Android read the mouse; on Android the first touch also drives the mouse
 			// position.
-			if( (platform==(int)RuntimePlatform.OSXEditor) || (platform==(int)RuntimePlatform.WindowsEditor) || (platform==(int)RuntimePlatform.Android) ){
+			if( (platform==RuntimePlatform.OSXEditor) || (platform==RuntimePlatform.WindowsEditor) || (platform==RuntimePlatform.Android) ){
 				ray=hcamera.ScreenPointToRay(Input.mousePosition);
 
 				// Brake/gas Raycast
@@ -614,9 +612,9 @@ public class CarController : MonoBehaviour {
 				
 			}
 			
-			power *= enginePower*1.0f;
+			power *= enginePower;
 			
-			/* Assigns horizonatl rotation to front wheels */
+			/* Assigns horizontal rotation to front wheels */
 			GetCollider(0).steerAngle = steer;
 			GetCollider(1).steerAngle = steer;
 			
