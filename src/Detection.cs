@@ -46,7 +46,7 @@ public class Detection : MonoBehaviour {
 			rigidbody.isKinematic = true;
 			myman.animation.Play("Take 001");
 			
-			transform.position = new Vector3(parkingRef.transform.position.x,parkingRef.transform.position.y,parkingRef.transform.position.z);
+			transform.position = parkingRef.transform.position;
             transform.rotation = parkingRef.transform.rotation;
 			
 			Arrow.SetActive(false);
