@@ -5,12 +5,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of the game, each played through the example host's scenes and commands.
-public class JobTests {
+// The game played through the example host's scenes and commands: one test for each thing it does.
+public class GameTests {
 
 	readonly StringWriter log = new StringWriter();
 
-	public JobTests() {
+	public GameTests() {
 		Console.SetOut(log);
 	}
 
@@ -258,7 +258,7 @@ public class JobTests {
 		Assert.Equal(0, Torque("HorseRL"));
 	}
 
-	// The rules the jobs rest on.
+	// The rules the game rests on.
 
 	[Theory]
 	[InlineData(0, 1)]
