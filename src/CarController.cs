@@ -243,7 +243,7 @@ public class CarController : MonoBehaviour {
 
 		handleTexture = (Texture2D)Resources.Load("handle", typeof(Texture2D));
 	
-		carIdle_audio = transform.gameObject.AddComponent<AudioSource>();
+		carIdle_audio = gameObject.AddComponent<AudioSource>();
 		carIdle_audio.clip = sound_carIdle;
 		carIdle_audio.playOnAwake = false;
 		carIdle_audio.rolloffMode = AudioRolloffMode.Linear;
@@ -252,7 +252,7 @@ public class CarController : MonoBehaviour {
 		// The idle loop starts two seconds after load rather than immediately.
 		carIdle_audio.PlayDelayed (2.0f);
 		
-		raceUp_audio = transform.gameObject.AddComponent<AudioSource>();
+		raceUp_audio = gameObject.AddComponent<AudioSource>();
 		raceUp_audio.clip = sound_raceUp;
 		raceUp_audio.playOnAwake = false;
 		// Pitch 0 keeps this source silent until its pitch is raised.
@@ -270,7 +270,7 @@ public class CarController : MonoBehaviour {
 
         // While a dig is active, the body turns by a step that grows 0.005 per physics tick, up
         // to 0.7.
-        if (transform.gameObject.tag == "excavator" && status && yamount <= 0.7)
+        if (gameObject.tag == "excavator" && status && yamount <= 0.7)
         {
             excavatorinsand.SetActive(true);
             yamount += 0.005f;
@@ -290,7 +290,7 @@ public class CarController : MonoBehaviour {
 
         // On the return swing, yamount shrinks by the same step until it drops below zero,
         // unwinding the turn.
-        if (transform.gameObject.tag == "excavator" && !status && yamount >= 0)
+        if (gameObject.tag == "excavator" && !status && yamount >= 0)
         {
 
             yamount -= 0.005f;
@@ -730,7 +730,7 @@ public class CarController : MonoBehaviour {
         excavatorinsand.SetActive(false);
         paticlesofsnow.SetActive(true);
         sandindumper.SetActive(true);
-        iTween.ScaleTo(sandindumper.gameObject, iTween.Hash("scale", new Vector3(2f+(loop/6), 4f+(loop/2), 1.5f), "time", 3f, "easeType", iTween.EaseType.easeOutSine));
+        iTween.ScaleTo(sandindumper, iTween.Hash("scale", new Vector3(2f+(loop/6), 4f+(loop/2), 1.5f), "time", 3f, "easeType", iTween.EaseType.easeOutSine));
         loop++;
         yield return new WaitForSeconds(t);
         status = false;
@@ -780,8 +780,8 @@ public class CarController : MonoBehaviour {
         yield return new WaitForSeconds(t);
         // Shrinks the dumper pile by the same loop-based amounts it grew by, while the tractor
         // pile grows.
-        iTween.ScaleTo(sandindumper.gameObject, iTween.Hash("scale", new Vector3(2f-(loop/6), 4f-(loop/2), 1f), "time", 3f, "easeType", iTween.EaseType.easeOutSine));
-        iTween.ScaleTo(tractorsand.gameObject, iTween.Hash("scale", new Vector3(2f + (loop / 6), 4f + (loop / 2), 1.5f), "time", 3f, "easeType", iTween.EaseType.easeOutSine));
+        iTween.ScaleTo(sandindumper, iTween.Hash("scale", new Vector3(2f-(loop/6), 4f-(loop/2), 1f), "time", 3f, "easeType", iTween.EaseType.easeOutSine));
+        iTween.ScaleTo(tractorsand, iTween.Hash("scale", new Vector3(2f + (loop / 6), 4f + (loop / 2), 1.5f), "time", 3f, "easeType", iTween.EaseType.easeOutSine));
         StartCoroutine("finaldelay", 3);
     }
     IEnumerator finaldelay(float t)

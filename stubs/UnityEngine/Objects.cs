@@ -26,7 +26,6 @@ namespace UnityEngine {
 		}
 
 		public static implicit operator bool(GameObject g) { return g != null; }
-		public GameObject gameObject { get { return this; } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public bool activeSelf { get { return active; } }
