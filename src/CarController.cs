@@ -101,7 +101,7 @@ public class CarController : MonoBehaviour {
     /// sequence starts once it reaches zero.
     /// </summary>
     int timetopick;
-    private bool status=false;
+    private bool isDigging=false;
 	private RaycastHit hit;
 	private RaycastHit hit2;
 
@@ -183,7 +183,7 @@ public class CarController : MonoBehaviour {
 
         timetopick = 3;
 
-        status = false;
+        isDigging = false;
         isAnimationFinished = false;
 
         isGameStart = true;
@@ -270,7 +270,7 @@ public class CarController : MonoBehaviour {
 
         // While a dig is active, the body turns by a step that grows 0.005 per physics tick, up
         // to 0.7.
-        if (gameObject.tag == "excavator" && status && yamount <= 0.7)
+        if (gameObject.tag == "excavator" && isDigging && yamount <= 0.7)
         {
             excavatorinsand.SetActive(true);
             yamount += 0.005f;
@@ -290,7 +290,7 @@ public class CarController : MonoBehaviour {
 
         // On the return swing, yamount shrinks by the same step until it drops below zero,
         // unwinding the turn.
-        if (gameObject.tag == "excavator" && !status && yamount >= 0)
+        if (gameObject.tag == "excavator" && !isDigging && yamount >= 0)
         {
 
             yamount -= 0.005f;
@@ -382,7 +382,7 @@ public class CarController : MonoBehaviour {
 
 							isAnimationFinished = true;
 							Debug.Log (hit.collider.gameObject.name);
-                            status = !status;
+                            isDigging = !isDigging;
                            
                             icecube.transform.localScale -= new Vector3(.1f, .1f,.1f);
 
@@ -498,7 +498,7 @@ public class CarController : MonoBehaviour {
 
                                 timetopick--;
                                 isAnimationFinished = true;
-                                status = !status;
+                                isDigging = !isDigging;
                                 icecube.transform.localScale -= new Vector3(.1f, .1f,.1f);
                                 animation.Stop();
                                 GetComponent<Animation>().clip = excAnimation;
@@ -733,7 +733,7 @@ public class CarController : MonoBehaviour {
         iTween.ScaleTo(sandindumper, iTween.Hash("scale", new Vector3(2f+(loop/6), 4f+(loop/2), 1.5f), "time", 3f, "easeType", iTween.EaseType.easeOutSine));
         loop++;
         yield return new WaitForSeconds(t);
-        status = false;
+        isDigging = false;
         animation[excAnimation.name].speed =1;
         paticlesofsnow.SetActive(false);
         // Only the load that brings the count to zero starts the finish sequence.

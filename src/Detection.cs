@@ -9,7 +9,7 @@ public class Detection : MonoBehaviour {
     public EasyJoystick Controller;
     public EasyJoystick Controller1;
     public GameObject animWings, parking, joystick, myman, parkingRef, excavatorinsand,Arrow, flyingbtn;
-	private bool status = false;
+	private bool parked = false;
 
 	private RaycastHit hit;
 
@@ -24,7 +24,7 @@ public class Detection : MonoBehaviour {
         // The ray is cast along the object's local down axis, up to 20 units.
         Vector3 fwd = transform.TransformDirection(Vector3.up);
 		
-        if (Physics.Raycast(transform.position, -(fwd), out hit, 20) && hit.collider.name == "Parking" && !status)
+        if (Physics.Raycast(transform.position, -(fwd), out hit, 20) && hit.collider.name == "Parking" && !parked)
         {         
             GetComponent<HorseController>().enabled = false;
             GetComponent<HorseController>().StopAllCoroutines();
@@ -52,7 +52,7 @@ public class Detection : MonoBehaviour {
 			Arrow.SetActive(false);
 			
             // Set so the parking steps run only once; nothing here clears it.
-            status = true;
+            parked = true;
             parking.SetActive(true);
 			joystick.SetActive(false);
         }

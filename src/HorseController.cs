@@ -18,7 +18,7 @@ public class HorseController : MonoBehaviour {
 	bool pause;
 	public float lenght;
 	RaycastHit hit;
-	bool one;
+	bool isGameOver;
 	public bool again;
 	public static bool isMoveUp;
 	public GameObject Controls;
@@ -42,17 +42,17 @@ public class HorseController : MonoBehaviour {
 	void Update ()
 	{
 		// The ray points along the horse's own up axis, so it meets Ground only when the horse is
-		// tilted or upside down near it. Game over is then raised once, latched by one.
+		// tilted or upside down near it. Game over is then raised once, latched by isGameOver.
 		Vector3 transformDir = transform.TransformDirection(Vector3.up) * lenght;
 		Debug.DrawRay (transform.position, transformDir,Color.green);
 		if (Physics.Raycast(transform.position, transformDir, out hit, lenght)) { 
 			
 			Debug.Log(hit.collider.gameObject.name);
-			if(hit.collider.gameObject.tag == "Ground" && one == false)
+			if(hit.collider.gameObject.tag == "Ground" && isGameOver == false)
 			{
 				
 				GameObject.FindWithTag("MainCamera").GetComponent<GameDialogs>().Dia_GameOver();
-				one = true;
+				isGameOver = true;
 			}
 		}
 
@@ -61,11 +61,11 @@ public class HorseController : MonoBehaviour {
 		if (Physics.Raycast(transform.position, transformDir1, out hit, lenght/2)) 
 		{ 
 			// EVV below the horse also ends the game, sharing the same one-shot latch.
-			if(hit.collider.gameObject.tag == "EVV" && one == false)
+			if(hit.collider.gameObject.tag == "EVV" && isGameOver == false)
 			{
 				GameObject.FindWithTag("MainCamera").GetComponent<GameDialogs>().Dia_GameOver();
 				
-				one = true;
+				isGameOver = true;
 			}
 
 		}
