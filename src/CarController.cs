@@ -208,7 +208,7 @@ public class CarController : MonoBehaviour {
 
 		platform = Application.platform;
 
-		carscript = (CarController)transform.GetComponent("CarController");
+		carscript = GetComponent<CarController>();
 
         #region Pads
 

@@ -40,7 +40,6 @@ namespace UnityEngine {
 		}
 
 		public T GetComponent<T>() where T : class { return components.OfType<T>().FirstOrDefault(); }
-		public Component GetComponent(string type) { return components.Find(c => c.GetType().Name == type); }
 
 		public static GameObject Find(string name) { return all.Find(g => g.name == name && g.activeInHierarchy); }
 		public static GameObject FindWithTag(string tag) { return all.Find(g => g.tag == tag && g.activeInHierarchy); }
@@ -64,7 +63,6 @@ namespace UnityEngine {
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 
 		// Calls a method of this component by name, public or not, as Unity's messages do.
 		internal object Invoke(string method, object arg = null) {
